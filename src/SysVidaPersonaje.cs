@@ -126,8 +126,8 @@ public class SysVidaPersonaje : MonoBehaviour
             EstadoBurbuja();
 
             // Vida is already reduced, so it is the index of the heart just lost: 3 health taking
-            // 1 hides kokoros[2].
-            kokoros[Vida].SetActive(false);
+            // 1 hides kokoros[2]. A zero hit loses no heart and hides none.
+            if (Damage > 0) kokoros[Vida].SetActive(false);
             ReproducirSonido.Instance.HacerSonido(_Herida);
 
         }
