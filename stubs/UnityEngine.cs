@@ -132,7 +132,7 @@ public static class Engine
             c.started = true;
             Send(c, "Start");
         }
-        foreach (var c in live.Where(c => c && c.gameObject.activeSelf)) Send(c, "Update");
+        foreach (var c in live.Where(c => c.gameObject.activeSelf)) Send(c, "Update");
         invokes.RemoveAll(i => !i.target);
         foreach (var i in invokes.Where(i => i.due <= clock + 1e-4).ToList())
         {
