@@ -133,6 +133,7 @@ public class SysVidaPersonaje : MonoBehaviour
         }
         else if( Damage >= Vida)
         {
+            Vida = 0;
             Destroy(gameObject);
             
         }
@@ -174,8 +175,9 @@ public class SysVidaPersonaje : MonoBehaviour
 
     private void OnDestroy()
     {
-        // The scene loaded depends on which move-set component this object carries; with neither,
-        // none loads.
+        // Only a dead bubble loads a scene, chosen by the move-set component it carries; with
+        // neither, none loads.
+        if (Vida > 0) return;
         if(GetComponent<Burbuja1MoveSet>())
         {
             SceneManager.LoadScene(Escena1);

@@ -148,6 +148,7 @@ public class JobsTests
     [Fact]
     public void DamageOfAllItsVidaDestroysABubbleAndLoadsItsScene()
     {
+        Object.Destroy(Object.Instantiate(escena.burbuja1, default, default)); // alive, as when its scene unloads
         vida1.GetDamage(3);
         vida2.GetDamage(9);
         Correr(1);
