@@ -148,11 +148,11 @@ public class SysVidaPersonaje : MonoBehaviour
                 Debug.Log("Curado");
             }
             Vida -= Damage;
-            EstadoBurbuja();
             if (Vida >= MaxVida)
             {
                 Vida = MaxVida;
             }
+            EstadoBurbuja();
             // Hearts 0 to Vida-1 are shown again after clamping to MaxVida; hearts above stay
             // hidden.
             for(int i =0 ; i < Vida;i ++)
