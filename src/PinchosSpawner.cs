@@ -14,10 +14,10 @@ public class PinchosSpawner : MonoBehaviour
 
         // The first spike comes after one second. The interval is read only once, here, so later
         // changes to spawnInterval have no effect.
-        InvokeRepeating(nameof(SpawnChiclesss), 1f, spawnInterval);
+        InvokeRepeating(nameof(SpawnPinchos), 1f, spawnInterval);
     }
 
-    void SpawnChiclesss()
+    void SpawnPinchos()
     {
         Vector3 bottomLeft = mainCamera.ScreenToWorldPoint(new Vector3(0, 0, 0));
         Vector3 topRight = mainCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
@@ -30,11 +30,11 @@ public class PinchosSpawner : MonoBehaviour
 
         Vector3 spawnPosition = new Vector3(randomX, spawnY, 0);
         // Instantiate the pinchos prefab at the calculated position
-        var trianglee = Instantiate(pinchosPrefab, spawnPosition, Quaternion.identity).GetComponent<Rigidbody2D>();
+        var body = Instantiate(pinchosPrefab, spawnPosition, Quaternion.identity).GetComponent<Rigidbody2D>();
         // Prefabs without a Rigidbody2D still spawn but are given no falling speed.
-        if (trianglee != null)
+        if (body != null)
         {
-            trianglee.velocity = new Vector2(0, -fallSpeed);
+            body.velocity = new Vector2(0, -fallSpeed);
         }
     }
 
