@@ -15,10 +15,10 @@ public class Triangle : MonoBehaviour
 
         // Viewport y 0 is the bottom edge, so the triangle is destroyed once it is more than one
         // unit below the screen.
-        float topEdge = mainCamera.ViewportToWorldPoint(new Vector3(0, 0, 0)).y;
+        float bottomEdge = mainCamera.ViewportToWorldPoint(new Vector3(0, 0, 0)).y;
 
         // Destruir el triángulo si está debajo del borde inferior
-        if (transform.position.y < topEdge - 1)
+        if (transform.position.y < bottomEdge - 1)
         {
             Destroy(gameObject);
         }
