@@ -27,7 +27,6 @@ public class WalkieTalkie : MonoBehaviour
 
         // Destruir si el objeto sale de la pantalla
         Vector3 bottomLeft = mainCamera.ScreenToWorldPoint(new Vector3(0, 0, 0));
-        Vector3 topRight = mainCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
         // Destroyed once 1.25 units below the bottom edge.
         if (transform.position.y < bottomLeft.y - destroyOffset)
         {
